@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -98,6 +99,9 @@ public class main : MonoBehaviour {
 		this.starleapAudio = GameObject.Find ("MainCamera").GetComponent<starleapAudio> ();
 		//Let main script can call starleap.cs
 		this.starleap = GameObject.Find ("Canvas").GetComponent<starleap> ();
+		makeColor ();
+		make_FloorColor ();
+		SetLanguage ();
 		//make game start function
 		Game_init ();
 	}
@@ -140,8 +144,10 @@ public class main : MonoBehaviour {
 			PlayerPrefs.SetFloat ("bestscores", total_score);
 			bestscore.text = total_score.ToString ("f1");
 			bestscores = total_score;
+			BestLanguage_New ();
 		} else {
 			bestscore.text = bestscores.ToString ("f1");
+			BestLanguage ();
 		}
 	}
 	private void BestLanguage_New()
@@ -198,7 +204,27 @@ public class main : MonoBehaviour {
 		}
 	}
 	public void level_manage() {
-	
+		game_stage++;
+		if (game_force < max_force) {
+			game_force += each_level_add_force;
+		}
+		if (game_rate < max_rate) {
+			game_rate += each_level_add_rate;
+		}
+		danger_time++;
+		if (color_count >= level_color.Count) {
+			makeColor ();
+			make_FloorColor ();
+		}
+		set_level (game_stage, level_color [color_count], level_floorcolor [color_count], stone_force, game_rate, danger_time);
+		color_count++;
+	}
+	//A level step at once, then one every game_level_time
+	IEnumerator addlevel() {
+		while (game_stage < max_level) {
+			level_manage ();
+			yield return new WaitForSeconds (game_level_time);
+		}
 	}
 	//Color manage main script will call (color_count = makecolor stop is 10;)
 	public void makeColor() {
@@ -258,6 +284,7 @@ public class main : MonoBehaviour {
 			game_stage = 0;
 			Instantiate (Game_player, new Vector2 (-4f, 1f), Quaternion.identity);
 		}
+		StartCoroutine ("addlevel");
 	}
 	public void Player_dead(){
 		// Counts deaths toward the interstitial threshold checked in Show_menu.

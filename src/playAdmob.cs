@@ -31,6 +31,8 @@ public class playAdmob : MonoBehaviour {
             this.rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
             this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
             this.rewardBasedVideo.OnAdLeavingApplication += this.HandleRewardBasedVideoLeftApplication;
+            RequestRewardBasedVideo();
+            RequestInterstitial();
 
     }
 
