@@ -72,8 +72,8 @@ public static class Program {
 		played += seconds;
 	}
 
-	// A new scene: the old one unloads and the new one runs its first frame.
-	static void Load(Action scene) {
+	/// <summary>A new scene: the old one unloads and the new one runs its first frame.</summary>
+	public static void Load(Action scene) {
 		Engine.Unload();
 		scene();
 		played = 0;

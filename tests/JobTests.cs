@@ -19,24 +19,20 @@ public class JobTests {
 	// A fresh start: the game scene after its first frame.
 	static main Load(string culture = "en-US") {
 		CultureInfo.CurrentUICulture = new CultureInfo(culture);
-		Engine.Unload();
 		main.game_stage = main.game_over_times = 0;
 		main.VideoPlay = 2;
 		menu.musicPlay = 1;
 		menu.gameNumb = 0;
 		menu.IntNumb = menu.admobNumb = 1;
 		PlayerPrefs.SetFloat("bestscores", 0);
-		Program.LoadGame();
-		Engine.Run(1 / 60f);
+		Program.Load(Program.LoadGame);
 		return Game;
 	}
 
 	// The game-over panel's restart, as the start program does it.
 	static main Reload() {
 		Game.Game_reload();
-		Engine.Unload();
-		Program.LoadGame();
-		Engine.Run(1 / 60f);
+		Program.Load(Program.LoadGame);
 		return Game;
 	}
 
@@ -243,10 +239,8 @@ public class JobTests {
 	[Fact]
 	public void Menu_music_plays_only_when_music_is_on() {
 		foreach (int music in new[] { 1, 0 }) {
-			Engine.Unload();
 			menu.musicPlay = music;
-			Program.LoadMenu();
-			Engine.Run(1 / 60f);
+			Program.Load(Program.LoadMenu);
 			Assert.Equal(music == 1, GameObject.Find("menu").GetComponent<menuAudio>().bgmusic.isPlaying);
 		}
 	}
