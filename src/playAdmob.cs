@@ -21,8 +21,7 @@ public class playAdmob : MonoBehaviour {
             string appId = "ADMOB_APP_ID";
             // Initialize the Google Mobile Ads SDK.
             MobileAds.Initialize(appId);
-            // Handlers are never removed, so each further Start adds another copy to the shared
-            // singleton.
+            // The singleton outlives this scene, so OnDestroy removes these handlers again.
             this.rewardBasedVideo = RewardBasedVideoAd.Instance;
             this.rewardBasedVideo.OnAdLoaded += this.HandleRewardBasedVideoLoaded;
             this.rewardBasedVideo.OnAdFailedToLoad += this.HandleRewardBasedVideoFailedToLoad;
@@ -34,6 +33,16 @@ public class playAdmob : MonoBehaviour {
             RequestRewardBasedVideo();
             RequestInterstitial();
 
+    }
+
+    void OnDestroy () {
+            this.rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
+            this.rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+            this.rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened;
+            this.rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted;
+            this.rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+            this.rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+            this.rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
     }
 
 	public void playBann(){

@@ -56,18 +56,24 @@ namespace UnityEngine {
 				Frame?.Invoke();
 				foreach (Timed d in Due(doomed)) {
 					doomed.Remove(d);
-					scene.Remove(d.target);
+					Remove(d.target);
 				}
 			}
 		}
 
 		/// <summary>Removes every object, as a scene unload.</summary>
 		public static void Unload() {
-			scene.Clear();
+			foreach (GameObject go in scene.ToArray()) Remove(go);
 			invokes.Clear();
 			routines.Clear();
 			doomed.Clear();
 			Frame = null;
+		}
+
+		// A removed object's scripts get OnDestroy, as in the engine.
+		static void Remove(GameObject go) {
+			if (scene.Remove(go))
+				foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>()) b.Call("OnDestroy");
 		}
 
 		static IEnumerable<Timed> Due(List<Timed> list) =>

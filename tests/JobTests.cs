@@ -1,6 +1,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -183,6 +186,9 @@ public class JobTests {
 		Assert.True(Shown(Canvas.Canvas_Continue));
 		float best = main.bestscores;
 		main game = Reload();
+		// The video is shared across scenes: only the new scene's handlers stay on it.
+		Delegate loaded = (Delegate)typeof(RewardBasedVideoAd).GetField("OnAdLoaded", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardBasedVideoAd.Instance);
+		Assert.Equal(new object[] { Ads }, loaded.GetInvocationList().Select(handler => handler.Target));
 		Assert.Equal(best, main.bestscores);
 		Assert.Equal("LEVEL 1", game.text_stage.text);
 		Assert.NotNull(Player);
