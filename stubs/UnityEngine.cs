@@ -41,7 +41,7 @@ namespace UnityEngine {
 				Time.deltaTime = 1f / 60;
 				foreach (GameObject go in scene.ToArray())
 					foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
-						if (go.activeSelf && scene.Contains(go)) {
+						if (go.activeSelf) {
 							if (!b.started) {
 								b.started = true;
 								b.Call("Start");
