@@ -15,14 +15,13 @@ public class makeStone : MonoBehaviour {
     public static int random;
     //Stone y position random range
     public int randomCount;
-    private float v;
+    private float stoneRate;
     //control stone rate
-    private float n;
     private float x = 2.4f;
     //x position will not change
     public void Start()
     {
-        v = GameObject.Find("MainCamera").GetComponent<main>().stone_make_rate;
+        stoneRate = GameObject.Find("MainCamera").GetComponent<main>().stone_make_rate;
         copyStone();
     }
 
@@ -30,8 +29,8 @@ public class makeStone : MonoBehaviour {
     void Update(){	
 		// When the rate changes the timer restarts, so the first stone at the new rate comes 1 s
 		// later.
-		if (v != GameObject.Find ("MainCamera").GetComponent<main> ().stone_make_rate) {
-			v = GameObject.Find ("MainCamera").GetComponent<main> ().stone_make_rate;
+		if (stoneRate != GameObject.Find ("MainCamera").GetComponent<main> ().stone_make_rate) {
+			stoneRate = GameObject.Find ("MainCamera").GetComponent<main> ().stone_make_rate;
 			init_start ();
 		}
 	}
