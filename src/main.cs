@@ -120,7 +120,6 @@ public class main : MonoBehaviour {
 
 		switch (player_state) {
 		case STATE_0:
-			timeSpend = timeSpend;
 			break;
 		case STATE_1:
 			timeSpend = timeSpend + Time.deltaTime * 2.3f;
