@@ -305,9 +305,9 @@ public class main : MonoBehaviour {
 		Destroy (player);
 		Invoke ("Show_menu", 0.5f);
 		stones = GameObject.FindGameObjectsWithTag ("wall");
-		for(int me = stones.Length ; me > 0 ; me -- ){
+		for(int i = stones.Length ; i > 0 ; i -- ){
 			// The one-second delay keeps the walls visible during the blast.
-			Destroy (stones [me - 1] , 1.0f);
+			Destroy (stones [i - 1] , 1.0f);
 		}
 	}
 	private void Show_menu(){
