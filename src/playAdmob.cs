@@ -171,8 +171,6 @@ public class playAdmob : MonoBehaviour {
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
         //Code to be executed when the rewarded ad has rewarded the user.
-        string type = args.Type;
-        double amount = args.Amount;
         main.VideoPlay = 1;
     }
 
