@@ -30,7 +30,6 @@ namespace GoogleMobileAds.Api {
 	public enum AdPosition { Bottom }
 
 	public class AdFailedToLoadEventArgs : EventArgs {
-		public string Message;
 	}
 
 	public class Reward : EventArgs {
